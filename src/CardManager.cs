@@ -388,7 +388,7 @@ public class CardManager : MonoBehaviour
                 }else if (part == "RobotArm")
                 {
                     NewsRobotArm = true;
-                    Debug.Log("AlarmLight");
+                    Debug.Log("RobotArm");
                 }
             } else if (part == "Pink")
             {
