@@ -7,19 +7,6 @@ using Xunit;
 
 public class DeckTests
 {
-    // Loads and shuffles the deck, then draws until the pile is empty
-    public static List<Card> Deck(CardPile pile, string name)
-    {
-        pile.loadFromJSON(name);
-        pile.shuffle(0f);
-        List<Card> cards = new List<Card>();
-        while (!pile.isEmpty())
-        {
-            cards.Add(pile.drawCard());
-        }
-        return cards;
-    }
-
     [Fact]
     public void TestScriptPrintsTwoShuffledEventCards()
     {
@@ -36,7 +23,7 @@ public class DeckTests
         {
             Console.SetOut(console);
         }
-        Dictionary<string, Card> deck = Deck(new CardPile(), "Events").ToDictionary(c => c.id);
+        Dictionary<string, Card> deck = GameScene.Deck(new CardPile(), "Events").ToDictionary(c => c.id);
         string[] printed = output.ToString().Split("ID: ", StringSplitOptions.RemoveEmptyEntries);
         Assert.Equal(2, printed.Length);
         Assert.NotEqual(printed[0].Split('\n')[0], printed[1].Split('\n')[0]);
@@ -56,15 +43,15 @@ public class DeckTests
     public void ShuffledDeckQueuesEveryCardOnce()
     {
         Assert.Equal(new[] { "AlarmLight", "Deadline", "MilkFrother", "PinkPaint", "RobotArm" },
-            Deck(new CardPile(), "Events").Select(c => c.id).OrderBy(id => id));
+            GameScene.Deck(new CardPile(), "Events").Select(c => c.id).OrderBy(id => id));
     }
 
     [Fact]
     public void MarketingDeckLoadedOnceEventsAreDrawnQueuesOnlyMarketingCards()
     {
         CardPile pile = new CardPile();
-        Deck(pile, "Events");
-        List<Card> marketing = Deck(pile, "Marketing");
+        GameScene.Deck(pile, "Events");
+        List<Card> marketing = GameScene.Deck(pile, "Marketing");
         Assert.Equal(3, marketing.Count);
         Assert.All(marketing, c => Assert.Equal("marketing", c.type));
     }
@@ -78,7 +65,7 @@ public class DeckTests
     [Fact]
     public void ChoicesAddTheirEffectsClampedToZeroToOne()
     {
-        foreach (Card card in Deck(new CardPile(), "Events"))
+        foreach (Card card in GameScene.Deck(new CardPile(), "Events"))
         {
             Stats stats = new Stats();
             Dictionary<string, float> start = card.affectLeft.Keys.ToDictionary(k => k, k => stats.get(k));

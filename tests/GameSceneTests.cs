@@ -7,9 +7,9 @@ using Xunit;
 // Through CardManager in the example's scene
 public class GameSceneTests
 {
-    private static readonly List<Card> events = DeckTests.Deck(new CardPile(), "Events");
+    private static readonly List<Card> events = GameScene.Deck(new CardPile(), "Events");
     private static readonly Dictionary<string, Card> cards =
-        events.Concat(DeckTests.Deck(new CardPile(), "Marketing")).ToDictionary(c => c.desc);
+        events.Concat(GameScene.Deck(new CardPile(), "Marketing")).ToDictionary(c => c.desc);
 
     // Drags the card shown to the side that adds a part, else right, and makes the same choice on
     // the mirror; returns the card and whether it went left

@@ -80,22 +80,26 @@ public class GameScene
         return child;
     }
 
+    // Loads and shuffles the deck, then draws until the pile is empty
+    public static List<Card> Deck(CardPile pile, string name)
+    {
+        pile.loadFromJSON(name);
+        pile.shuffle(0f);
+        List<Card> cards = new List<Card>();
+        while (!pile.isEmpty())
+        {
+            cards.Add(pile.drawCard());
+        }
+        return cards;
+    }
+
     // The coloured parts that the decks name
     private static IEnumerable<string> DeckParts()
     {
-        CardPile pile = new CardPile();
-        pile.loadFromJSON("Events");
-        pile.shuffle(0);
-        pile.loadFromJSON("Marketing");
-        pile.shuffle(0);
-        HashSet<string> parts = new HashSet<string>();
-        while (!pile.isEmpty())
-        {
-            Card c = pile.drawCard();
-            parts.Add(c.partLeft);
-            parts.Add(c.partRight);
-        }
-        return parts.Where(p => p != "none" && p != "Pink");
+        return Deck(new CardPile(), "Events").Concat(Deck(new CardPile(), "Marketing"))
+            .SelectMany(c => new[] { c.partLeft, c.partRight })
+            .Distinct()
+            .Where(p => p != "none" && p != "Pink");
     }
 
     // The mouse goes down on the card, is held d to the side, then released
