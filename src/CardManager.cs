@@ -417,7 +417,7 @@ public class CardManager : MonoBehaviour
         }
 
         // Profit
-        GameObject.Find("TextProfitValue").GetComponentInChildren<Text>().text = finalProfit.ToString("€##,#");
+        GameObject.Find("TextProfitValue").GetComponentInChildren<Text>().text = finalProfit.ToString("€#,0");
 
         // Move CoffeeMachine to center
         gameObject.transform.Find("CoffeeMachine").transform.position = new Vector3(3f, -0.5f);

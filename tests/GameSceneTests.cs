@@ -51,7 +51,7 @@ public class GameSceneTests
         Requirement req = new Requirement();
         Assert.Equal(2, req.calculateScore(mirror));
         Assert.Equal(2, scene.Stars);
-        Assert.Equal(req.calculateProfit(mirror).ToString("€##,#"), scene.Profit);
+        Assert.Equal(req.calculateProfit(mirror).ToString("€#,0"), scene.Profit);
 
         scene.Space();
         Assert.True(scene.News("NewsAlarm"));
