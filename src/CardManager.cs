@@ -444,7 +444,7 @@ public class CardManager : MonoBehaviour
         }
     }
 
-    private void BossReactionCost(Dictionary<string, float> affect)
+    private void BossReactionSafety(Dictionary<string, float> affect)
     {
         // Only the Safety effect changes the boss's mood; a card with no Safety key, or a zero
         // value, leaves the mood unchanged.
@@ -494,7 +494,7 @@ public class CardManager : MonoBehaviour
                 // Left
                 {
                     Debug.Log("Left Choice");
-                    BossReactionCost(currentCard.affectLeft);
+                    BossReactionSafety(currentCard.affectLeft);
                     stats.cardLeft(currentCard);
                     PartAdded(currentCard.partLeft);
                     
@@ -505,7 +505,7 @@ public class CardManager : MonoBehaviour
                 // Right
                 {
                     Debug.Log("Right Choice");
-                    BossReactionCost(currentCard.affectRight);
+                    BossReactionSafety(currentCard.affectRight);
                     stats.cardRight(currentCard);
                     PartAdded(currentCard.partRight);
                     // Check if deck is empty
