@@ -83,13 +83,13 @@ public class Requirement{
         // stat cuts this factor.
         float rawGroupCost = 1 - 1 / (1 + Mathf.Exp(-1 * (9 * stats.get("Cost") - 6)));
         // Ranges about 0.24 to 1.76; Aesthetics 0.5 gives exactly 1.
-        float rawGroupArc = 2 / (1 + Mathf.Exp(-1 * (4 * stats.get("Aesthetics") - 2)));
+        float rawGroupAes = 2 / (1 + Mathf.Exp(-1 * (4 * stats.get("Aesthetics") - 2)));
         // Never below 0.15; at Safety 0.25 the exponent is 0, giving 0.15 + 0.425 = 0.575.
         float rawGroupSaf = 0.15f + 0.85f / (1 + Mathf.Exp(-1 * (20 * stats.get("Safety") - 5)));
         float rawGroupEff = 1.25f / (1 + Mathf.Exp(-1 * (4 * stats.get("Effectiveness") - 2)));
-        float rawYoungMod = 1 * Mathf.Pow(rawGroupCost, 2) * Mathf.Pow(rawGroupArc, 2) * rawGroupSaf * rawGroupEff;
-        float rawAdultMod = 1 * rawGroupCost * rawGroupArc * rawGroupSaf * Mathf.Pow(rawGroupEff, 2);
-        float rawSeniorMod = 1 * Mathf.Sqrt(rawGroupCost) * rawGroupArc * Mathf.Pow(rawGroupSaf, 2) * rawGroupEff;
+        float rawYoungMod = 1 * Mathf.Pow(rawGroupCost, 2) * Mathf.Pow(rawGroupAes, 2) * rawGroupSaf * rawGroupEff;
+        float rawAdultMod = 1 * rawGroupCost * rawGroupAes * rawGroupSaf * Mathf.Pow(rawGroupEff, 2);
+        float rawSeniorMod = 1 * Mathf.Sqrt(rawGroupCost) * rawGroupAes * Mathf.Pow(rawGroupSaf, 2) * rawGroupEff;
         // Audience appeal scales profit from 0.5x at 0 to 1.5x at 1.
         float youngModifier = 0.5f + stats.get("Young");
         float adultModifier = 0.5f + stats.get("Adult");
