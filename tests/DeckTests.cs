@@ -86,13 +86,13 @@ public class DeckTests
     {
         Requirement req = new Requirement();
         Stats stats = new Stats();
-        stats.set("Adult", 0.66f);
-        stats.set("Cost", 0.33f);
-        stats.set("Effectiveness", 0.66f);
-        stats.set("Safety", 0.66f);
+        stats.set("Adult", stats.high);
+        stats.set("Cost", stats.low);
+        stats.set("Effectiveness", stats.high);
+        stats.set("Safety", stats.high);
         Assert.Equal(3, req.calculateScore(stats));
         // Each one just past its bound fails one check
-        foreach ((string stat, float value) in new[] { ("Adult", 0.65f), ("Cost", 0.34f), ("Effectiveness", 0.65f), ("Safety", 0.65f) })
+        foreach ((string stat, float value) in new[] { ("Adult", stats.high - 0.01f), ("Cost", stats.low + 0.01f), ("Effectiveness", stats.high - 0.01f), ("Safety", stats.high - 0.01f) })
         {
             float before = stats.get(stat);
             stats.set(stat, value);
